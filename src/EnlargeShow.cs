@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class EnlargeShow : MonoBehaviour
+{
+    void Start()
+    {
+        transform.localScale = new Vector3(0.1f, 0.1f, 1);
+ 
+    }
+ 
+    void FixedUpdate()
+    {
+        if (transform.localScale.x < 1)
+        {
+            // The scale tracks seconds since the level loaded, not since this object appeared, and
+            // stops growing once it reaches 1.
+            transform.localScale = new Vector3(Time.timeSinceLevelLoad, Time.timeSinceLevelLoad, 1);
+        }
+    }
+}
