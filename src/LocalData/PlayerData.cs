@@ -73,22 +73,22 @@ namespace LocalData
         //弹道威力增强
         public void EnhancePowder()
         {
-            // Example: powder 1 becomes 0.15, stored at once.
-            powder *= 0.15f;
+            // Example: powder 1 becomes 1.15, stored at once.
+            powder *= 1.15f;
             //保存到本地
             PlayerPrefs.SetFloat("powder", powder);
         }
         //弹道威力增强
         public void EnhanceFirePowder()
         {
-            firePowder *= 0.15f;
+            firePowder *= 1.15f;
             //保存到本地
             PlayerPrefs.SetFloat("firePowder", firePowder);
         }
         //炸弹威力增强
         public void EnhanceBombPowder()
         {
-            bombPowder *= 0.15f;
+            bombPowder *= 1.15f;
             //保存到本地
             PlayerPrefs.SetFloat("bombPowder", bombPowder);
         }
