@@ -65,7 +65,6 @@ public class ArcherTests
         PlayerPrefs.SetInt("isIceArrowEnabled", 1);
         PlayerPrefs.SetInt("isFireArrowEnabled", 1);
         var player = Level.Player();
-        Level.Text("IceCount");
         GameObject.Find("IceCount").GetComponent<Text>().text = ice;
         GameObject.Find("FireCount").GetComponent<Text>().text = fire;
         return player;
