@@ -140,7 +140,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
