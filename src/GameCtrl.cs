@@ -32,6 +32,7 @@ public class GameCtrl : MonoBehaviour
     void Start()
     {
         audioSource = GetComponent<AudioSource>();
+        OnCoinsChange();
     }
 
     // Update is called once per frame

@@ -15,6 +15,10 @@ public class TrapTests
         var dear = Level.Make("dear").Box(1, 1).With<DragAction>();
         dear.coinsCost = 25;
         var cheap = Level.Make("cheap").Box(1, 1).With<DragAction>();
+        cheap.coinsCost = 15;
+        Engine.Step(0.02f);
+        Assert.Equal(Grey, dear.GetComponent<SpriteRenderer>().color);
+        Assert.Equal(White, cheap.GetComponent<SpriteRenderer>().color);
         var coin = Level.Add<CoinMove>("coin");
         coin.coinsAdd = 3;
         Level.Run(0.5f);
@@ -42,14 +46,16 @@ public class TrapTests
         Assert.Null(GameObject.Find("corpse"));
     }
 
-    static (GameCtrl game, DragAction button, PlaceRect slot) Placing(int coins, int type = 0)
+    static (GameCtrl game, DragAction button, PlaceRect slot) Placing(int coins, int type = 0, bool hand = false)
     {
         Level.Load();
+        if (hand) Level.Make("手指指引");
         var game = Level.Camera(coins);
         var button = Level.Make("button", x: 5, y: -4.5f).Box(1, 1).With<DragAction>();
         button.placeType = type;
         button.springItem = Engine.Prefab("地刺").Box(1, 0.4f, trigger: true);
         button.springItem.With<HammerControl>();
+        button.springItem.With<Animator>();
         var slot = Level.Make("slot", x: 1, y: -2).Box(1, 1).With<PlaceRect>();
         slot.type = type;
         var other = Level.Make("other", x: 1, y: -2).Box(1, 1).With<PlaceRect>();
@@ -75,15 +81,14 @@ public class TrapTests
     [Fact]
     public void DraggedTrapIsPlacedTopAlignedOnAFreeSlotForItsCost()
     {
-        var hand = Level.Make("手指指引");
-        var (game, button, slot) = Placing(25);
+        var (game, button, slot) = Placing(25, hand: true);
         Assert.True(slot.gameObject.activeSelf);
         Assert.False(game.placeRanges[1].activeSelf);
         var trap = GameObject.Find("地刺(Clone)").GetComponent<HammerControl>();
         Assert.False(trap.enabled);
         Assert.Equal(0, Time.timeScale);
-        Assert.Null(GameObject.Find("手指指引"));
         Assert.Equal(trap.gameObject, Drop(button, 1, -2.8f));
+        Assert.Null(GameObject.Find("手指指引"));
         Assert.Equal(new Vector3(1, -1.7f, 0), trap.transform.position);
         Assert.True(trap.enabled);
         Assert.True(slot.isOccupied);
@@ -95,6 +100,21 @@ public class TrapTests
         Assert.Equal("陷阱放置", GameObject.Find("Main Camera").Sound());
         Assert.Equal(1, Time.timeScale);
         Assert.False(slot.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TrapDraggedOverFramesOntoAnEnemyStrikesItAfterRelease()
+    {
+        var (_, button, _) = Placing(30);
+        Level.Enemy<BaseEnimy>("dadao", 1, -1.5f).STAND_SPEED = 0;
+        Engine.Step(0.02f);
+        Level.Mouse(1, -2.8f);
+        button.SendMessage("OnMouseDrag");
+        Engine.Step(0.02f);
+        button.SendMessage("OnMouseUp");
+        Level.Run(0.1f);
+        Assert.True(GameObject.Find("地刺(Clone)").GetComponent<Animator>().GetBool("attack"));
+        Assert.Equal("地刺", GameObject.Find("Main Camera").Sound());
     }
 
     [Fact]

@@ -28,8 +28,8 @@ namespace UnityEngine
         public static GameObject Prefab(string name) => new GameObject(name, false);
 
         /// <summary>
-        /// One frame: Start for behaviours not yet started, FixedUpdate, the 2D contact messages,
-        /// Update, the Invoke calls that are due, then the destroys.
+        /// One frame: Start for behaviours not yet started, FixedUpdate and the 2D contact messages
+        /// unless Time.timeScale is 0, Update, the Invoke calls that are due, then the destroys.
         /// </summary>
         public static void Step(float seconds)
         {
@@ -42,8 +42,11 @@ namespace UnityEngine
                 behaviour.started = true;
                 Call(behaviour, "Start", null);
             }
-            Message("FixedUpdate");
-            Contacts();
+            if (Time.timeScale > 0)
+            {
+                Message("FixedUpdate");
+                Contacts();
+            }
             Message("Update");
             RunCalls();
             foreach (var obj in toDestroy.ToList()) Remove(obj);
