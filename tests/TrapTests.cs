@@ -46,10 +46,10 @@ public class TrapTests
         Assert.Null(GameObject.Find("corpse"));
     }
 
-    static (GameCtrl game, DragAction button, PlaceRect slot) Placing(int coins, int type = 0, bool hand = false)
+    static (GameCtrl game, DragAction button, PlaceRect slot) Placing(int coins, int type = 0)
     {
         Level.Load();
-        if (hand) Level.Make("手指指引");
+        Level.Make("手指指引");
         var game = Level.Camera(coins);
         var button = Level.Make("button", x: 5, y: -4.5f).Box(1, 1).With<DragAction>();
         button.placeType = type;
@@ -81,7 +81,7 @@ public class TrapTests
     [Fact]
     public void DraggedTrapIsPlacedTopAlignedOnAFreeSlotForItsCost()
     {
-        var (game, button, slot) = Placing(25, hand: true);
+        var (game, button, slot) = Placing(25);
         Assert.True(slot.gameObject.activeSelf);
         Assert.False(game.placeRanges[1].activeSelf);
         var trap = GameObject.Find("地刺(Clone)").GetComponent<HammerControl>();
