@@ -158,6 +158,12 @@ public class BaseEnimy : MonoBehaviour
                 {
                     hp -= burnHurt;
                     burnTime = dt;
+                    if (hp <= 0)
+                    {
+                        // A burn that empties hp kills as a hit does.
+                        hp = 0;
+                        enimyAnimator.SetInteger("state", -1);
+                    }
 
                     // Floating damage text is placed slightly up and right of the enemy, under the
                     // scene's Canvas.

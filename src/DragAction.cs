@@ -92,7 +92,8 @@ public class DragAction : MonoBehaviour
     }
     public void OnMouseDrag()
     {
-        if (Int32.Parse(coinValue.GetComponent<Text>().text) < coinsCost)
+        // A rejected press made no preview, even if coins arrive during the drag.
+        if (genItem == null || Int32.Parse(coinValue.GetComponent<Text>().text) < coinsCost)
         {
             return;
         }

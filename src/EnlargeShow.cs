@@ -13,8 +13,9 @@ public class EnlargeShow : MonoBehaviour
         if (transform.localScale.x < 1)
         {
             // The scale tracks seconds since the level loaded, not since this object appeared, and
-            // stops growing once it reaches 1.
-            transform.localScale = new Vector3(Time.timeSinceLevelLoad, Time.timeSinceLevelLoad, 1);
+            // stops growing at 1.
+            float scale = Mathf.Min(Time.timeSinceLevelLoad, 1);
+            transform.localScale = new Vector3(scale, scale, 1);
         }
     }
 }

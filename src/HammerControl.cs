@@ -61,15 +61,13 @@ public class HammerControl : MonoBehaviour
                             game.PlayAudioByName("摆锤攻击");
                         }
 
+                        // Only a strike restarts the cooldown; the stay-based traps keep their own.
+                        lastAttackTime = Time.time;
                     }
                     else
                     {
                         Debug.Log("不触发攻击");
                     }
-
-                    // The cooldown restarts even for names that did not animate, so their next
-                    // entry also waits 5 seconds.
-                    lastAttackTime = Time.time;
                 }
             }
         }

@@ -348,7 +348,7 @@ public class PlayerControl : MonoBehaviour
         // Damage is scaled by 10. One EnimyAttack hit (1) removes 10 hp, so 10 hits empty a full
         // bar.
         hp -= attackPowder * 10;
-        if (hp < 0)
+        if (hp <= 0)
         {
             hp = 0;
             audioSource.clip = dieClip;
@@ -360,7 +360,8 @@ public class PlayerControl : MonoBehaviour
         audioSource.Play();
         UpdateLife();
         showHurt = true;
-        var preAttackState = playerAnimator.GetInteger("state");
+        // AfterAttack, called by the hurt animation, goes back to this state.
+        preState = playerAnimator.GetInteger("state");
         if (hp == 0)
         {
             playerAnimator.SetInteger("state", -1);

@@ -46,7 +46,7 @@ public class Progress : MonoBehaviour
 
     void SetLoadingPercentage(int displayProgress)
     {
-        transform.localScale = new Vector3(transform.localScale.x+displayProgress/100, 1, 1);
+        transform.localScale = new Vector3(displayProgress / 100f, 1, 1);
     }
 
     /// <summary>

@@ -106,6 +106,11 @@ public class ArcherTests
         Assert.Equal("-1", Level.Text("hpReduce(Clone)"));
         Level.Run(12);
         Assert.Equal(94, enemy.hp);
+        enemy.hp = 2;
+        player.SendMessage("ReleaseArrow");
+        Level.Run(0.3f);
+        Assert.Equal(0, enemy.hp);
+        Assert.Equal(-1, enemy.State());
     }
 
     [Fact]
@@ -265,7 +270,7 @@ public class ArcherTests
     {
         Level.Load();
         var data = new PlayerData();
-        Assert.Equal(("", 0, 0, 0, 0), (data.currentStage, data.isIceArrowEnabled, data.isFireArrowEnabled, data.isBombEnabled, data.startCoinNum));
+        Assert.Equal(("", 0, 0, 0, 20), (data.currentStage, data.isIceArrowEnabled, data.isFireArrowEnabled, data.isBombEnabled, data.startCoinNum));
         Assert.Equal((1f, 1f, 5f), (data.powder, data.firePowder, data.bombPowder));
         data.currentStage = "Scene1_3";
         data.isIceArrowEnabled = data.isFireArrowEnabled = data.isBombEnabled = 1;

@@ -12,6 +12,8 @@ public class ScreenTests
         var bar = Level.Add<SpriteRenderer>("Bar", x: -2);
         var monster = Level.Make("Monster");
         bar.gameObject.With<Progress>().monsterObj = monster;
+        bar.SendMessage("SetLoadingPercentage", 50);
+        Assert.Equal(0.5f, bar.transform.localScale.x, 3);
         Engine.Step(0.02f);
         Assert.Equal(0.11f, bar.transform.localScale.x, 3);
         Assert.Equal(-2 + 0.11f + 0.2f, monster.transform.position.x, 3);
@@ -95,5 +97,8 @@ public class ScreenTests
         Assert.Equal(Time.timeSinceLevelLoad, pop.transform.localScale.x, 3);
         Level.Run(2);
         Assert.InRange(pop.transform.localScale.x, 1, 1.03f);
+        var late = Level.Add<EnlargeShow>("Late");
+        Level.Run(0.1f);
+        Assert.Equal(1, late.transform.localScale.x);
     }
 }

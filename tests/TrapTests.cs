@@ -180,30 +180,28 @@ public class TrapTests
     }
 
     [Fact]
-    public void DartLauncherFiresEvery4SecondsAndTheDartHitsTheFirstEnemy()
+    public void DartLauncherFiresAtOnceThenEvery4SecondsAndTheDartHitsTheFirstEnemy()
     {
         var launcher = Trap("飞镖", 6, 2);
         launcher.powder = 3;
         launcher.bulletPrefab = Engine.Prefab("dart").Box(0.2f, 0.2f, trigger: true);
         launcher.bulletPrefab.With<FeiBiaoShoot>();
-        Level.Run(3.9f);
-        Assert.Equal(new[] { 10f }, Hp());
-        Level.Run(1);
+        Level.Run(0.5f);
         Assert.Equal(new[] { 7f }, Hp());
         Assert.Null(GameObject.Find("dart(Clone)"));
         Assert.Equal("魔力飞镖", GameObject.Find("Main Camera").Sound());
-        Level.Run(4);
+        Level.Run(3.4f);
+        Assert.Equal(new[] { 7f }, Hp());
+        Level.Run(1);
         Assert.Equal(new[] { 4f }, Hp());
     }
 
     [Fact]
-    public void FlamethrowerFlamesEvery3SecondsAndHitsAllInside()
+    public void FlamethrowerFlamesAtOnceThenEvery3SecondsAndHitsAllInside()
     {
         var flames = Trap("喷火器", 3, -1, 0, 1);
         var animator = flames.GetComponent<Animator>();
-        Level.Run(2.9f);
-        Assert.False(animator.GetBool("attack"));
-        Level.Run(0.2f);
+        Level.Run(0.1f);
         Assert.True(animator.GetBool("attack"));
         Assert.Equal("喷火器", GameObject.Find("Main Camera").Sound());
         flames.SendMessage("Attack");

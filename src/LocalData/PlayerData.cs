@@ -33,7 +33,8 @@ namespace LocalData
             isIceArrowEnabled = PlayerPrefs.GetInt("isIceArrowEnabled");
             isFireArrowEnabled = PlayerPrefs.GetInt("isFireArrowEnabled");
             isBombEnabled = PlayerPrefs.GetInt("isBombEnabled");
-            startCoinNum = PlayerPrefs.GetInt("startCoinNum");
+            // Unsaved start coins keep the default of 20.
+            startCoinNum = PlayerPrefs.GetInt("startCoinNum", startCoinNum);
             powder = PlayerPrefs.GetFloat("powder");
             // PlayerPrefs.GetFloat returns 0 for a missing key, so 0 counts as never saved and
             // gets the default; a stored 0 never survives a reload.

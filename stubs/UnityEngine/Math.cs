@@ -119,6 +119,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) => Math.Abs(f);
+        public static float Min(float a, float b) => Math.Min(a, b);
     }
 
     public static class Random
