@@ -123,12 +123,12 @@ public class BaseEnimy : MonoBehaviour
         {
             enimyAnimator.SetInteger("state", STATE_WALK);
         }
-        float dt= Time.time;
+        float now = Time.time;
         if (slowDown)
         {
             // A slow lasts 3 seconds from the last ice hit, because each new hit restarts the
             // timer.
-            if (dt - slowDownStartTime > 3)
+            if (now - slowDownStartTime > 3)
             {
                 slowDown = false;
                 moveSpeed = STAND_SPEED;
@@ -146,7 +146,7 @@ public class BaseEnimy : MonoBehaviour
             // Burning lasts 10 seconds from the last fire hit and deals burnHurt every 2 seconds.
             // A new hit does not reset the tick timer, so a tick comes as soon as 2 seconds have
             // passed since the previous one.
-            if (dt - fireStartTime > 10)
+            if (now - fireStartTime > 10)
             {
                 ResetEnimyColor();
                 onFire = false;
@@ -157,7 +157,7 @@ public class BaseEnimy : MonoBehaviour
                 if (Time.time - burnTime > 2)
                 {
                     hp -= burnHurt;
-                    burnTime = dt;
+                    burnTime = now;
                     if (hp <= 0)
                     {
                         // A burn that empties hp kills as a hit does.

@@ -36,11 +36,11 @@ public class CallBatchFire : MonoBehaviour
                 Debug.Log("r==========="+r);
                 // Columns step diagonally by 0.5 on x and y. Each row shifts left by a random 1–2
                 // units times the row index.
-                Vector3 transform_boj = startPoint - new Vector3(0.5f*j, 0.5f*j, 0) + new Vector3(-r*i, 0, 0);
+                Vector3 arrowPos = startPoint - new Vector3(0.5f*j, 0.5f*j, 0) + new Vector3(-r*i, 0, 0);
                 float random = Random.Range(1, 10);
                 if (random <= 7)
                 {
-                    GameObject arrow = Instantiate(arrowPrefab, transform_boj, Quaternion.identity);
+                    GameObject arrow = Instantiate(arrowPrefab, arrowPos, Quaternion.identity);
                     arrow.transform.Rotate(direction, Space.World);
                 }
             }

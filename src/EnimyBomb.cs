@@ -14,11 +14,11 @@ public class EnimyBomb : MonoBehaviour
     void Start()
     {
         var groundCollider = GameObject.Find("Ground").gameObject;
-        var groundHalfY = groundCollider.GetComponent<BoxCollider2D>().size.y / 2 + groundCollider.transform.position.y;
+        var groundTopY = groundCollider.GetComponent<BoxCollider2D>().size.y / 2 + groundCollider.transform.position.y;
         // The bomb stops when its centre is half its sprite height above the ground collider's
         // top. For example, a ground of height 2 at y -3 has its top at -2, so a sprite of height
         // 1 stops at -1.5.
-        groudPosY = GetComponent<SpriteRenderer>().bounds.size.y / 2 + groundHalfY;
+        groudPosY = GetComponent<SpriteRenderer>().bounds.size.y / 2 + groundTopY;
         animator = GetComponent<Animator>();
         player = GameObject.Find("Player");
     }

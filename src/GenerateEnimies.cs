@@ -62,11 +62,11 @@ public class GenerateEnimies : MonoBehaviour
     /// </summary>
     void Start()
     {
-        string str = SceneManager.GetActiveScene().name;
-        Debug.Log("str===="+str);
+        string sceneName = SceneManager.GetActiveScene().name;
+        Debug.Log("sceneName===="+sceneName);
         // Each playable scene needs a case here, and each getter must return a list for the route
         // in use. The foreach below reads enimies straight away.
-        switch (str)
+        switch (sceneName)
         {
             case "Scene1_1":
                 enimies = GetScene1_1Items();

@@ -75,8 +75,8 @@ public class MoveControl: MonoBehaviour
     /// </summary>
     private Vector3 MyScreenPointToWorldPoint(Vector3 ScreenPoint, Transform target)
     {
-        Vector3 WorldPos = Vector3.Project(target.position - Camera.main.transform.position, Camera.main.transform.forward);
-        return Camera.main.ViewportToWorldPoint(new Vector3(ScreenPoint.x / Screen.width, ScreenPoint.y / Screen.height, WorldPos.magnitude));
+        Vector3 positionOfTerrainPlane = Vector3.Project(target.position - Camera.main.transform.position, Camera.main.transform.forward);
+        return Camera.main.ViewportToWorldPoint(new Vector3(ScreenPoint.x / Screen.width, ScreenPoint.y / Screen.height, positionOfTerrainPlane.magnitude));
     }
 
 }

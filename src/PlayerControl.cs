@@ -176,12 +176,12 @@ public class PlayerControl : MonoBehaviour
     /// </summary>
     private void DetectEnimy()
     {
-        var listSobj = GameObject.FindGameObjectsWithTag("Enimy");
+        var enimyObjs = GameObject.FindGameObjectsWithTag("Enimy");
         float minRange = attackRange;
         GameObject attackTar = null;
         GameObject attackTargetOnRock = null;
 
-        foreach (var obj in listSobj)
+        foreach (var obj in enimyObjs)
         {
             if (obj.GetComponent<Animator>().GetInteger("state") != -1)
             {

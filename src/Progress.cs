@@ -53,7 +53,7 @@ public class Progress : MonoBehaviour
     /// With activation held back, Unity's progress stops at 0.9. The loop waits for that, then
     /// fills the display to 100 before activating.
     /// </summary>
-    IEnumerator StartLoading_4()
+    IEnumerator StartLoading()
     {
         int displayProgress = 0, toProgress = 0;
 
