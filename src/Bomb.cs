@@ -18,7 +18,6 @@ public class Bomb : MonoBehaviour
         rBody.AddForce(Vector2.up * 600);
         player = GameObject.Find("Player");
         Vector2 pDirect = player.GetComponent<SpriteRenderer>().flipX ? Vector2.right : Vector2.left;
-        Vector2 forceDirect = pDirect;
         float offset = 0.5f;
 
         if (player.GetComponent<SpriteRenderer>().flipX)
@@ -29,7 +28,7 @@ public class Bomb : MonoBehaviour
         {
             transform.position -= new Vector3(offset, 0, 0);
         }
-        rBody.AddForce(forceDirect * 280);
+        rBody.AddForce(pDirect * 280);
         // Timeline: frozen in place at 1 s, blast animation and sound at 3 s, damage and removal
         // at 3.5 s.
         Invoke("SetState", 1.0f);

@@ -13,7 +13,7 @@ public class EnimyBomb : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        var groundCollider = GameObject.Find("Ground").gameObject;
+        var groundCollider = GameObject.Find("Ground");
         var groundTopY = groundCollider.GetComponent<BoxCollider2D>().size.y / 2 + groundCollider.transform.position.y;
         // The bomb stops when its centre is half its sprite height above the ground collider's
         // top. For example, a ground of height 2 at y -3 has its top at -2, so a sprite of height

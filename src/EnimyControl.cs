@@ -33,6 +33,6 @@ public class EnimyControl : BaseEnimy
         // The bullet spawns half a unit below the enemy's position.
         pos += new Vector3(0, -0.5f, 0);
         //实例化一个物体，类似于复制，创建一个子弹
-        Object.Instantiate(bullet, pos, Quaternion.identity);
+        Instantiate(bullet, pos, Quaternion.identity);
     }
 }

@@ -132,12 +132,12 @@ public class HammerControl : MonoBehaviour
         }
         else
         {
-            if (enimies.ToArray().Length > 0)
+            if (enimies.Count > 0)
             {
-                enimies.ToArray()[0].GetComponent<BaseEnimy>().OnAttack(this.powder);
-                if (enimies.ToArray().Length > 1)
+                enimies[0].GetComponent<BaseEnimy>().OnAttack(this.powder);
+                if (enimies.Count > 1)
                 {
-                    enimies.ToArray()[1].GetComponent<BaseEnimy>().OnAttack(this.powder);
+                    enimies[1].GetComponent<BaseEnimy>().OnAttack(this.powder);
                 }
             }
         }

@@ -252,7 +252,7 @@ public class PlayerControl : MonoBehaviour
         {
             playerAnimator.SetInteger("state", 1);
             // flipX is true while walking right.
-            playerRender.flipX = horizontal > 0 ? true : false;
+            playerRender.flipX = horizontal > 0;
         }
     }
 

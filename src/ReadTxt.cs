@@ -22,8 +22,8 @@ public class ReadTxt : MonoBehaviour
 
     void Start()
     {
-        uiText = GetComponent<UnityEngine.UI.Text>();
-        words = GetComponent<UnityEngine.UI.Text>().text;
+        uiText = GetComponent<Text>();
+        words = uiText.text;
         isPrint = true;
     }
 
